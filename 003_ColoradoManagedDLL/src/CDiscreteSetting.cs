@@ -1,0 +1,41 @@
+using System;
+
+namespace ColoradoManagedDLL
+{
+    /// <summary>
+    /// Key/value pair with text value; both start null.
+    /// </summary>
+    public class CDiscreteSetting
+    {
+        protected string key;
+        protected string value;
+
+        public CDiscreteSetting()
+        {
+           
+        }
+
+        public String getKey()
+        {
+            return key;
+        }
+
+        /// <summary>
+        /// The parameter is named value but sets the key.
+        /// </summary>
+        public void setKey(String value)
+        {
+            this.key = value;
+        }
+
+        public String getValue()
+        {
+            return this.value;
+        }
+
+        public void setValue(String value)
+        {
+            this.value = value;
+        }
+    }
+}
