@@ -344,10 +344,10 @@ namespace PritaNo
             try
             {
                 // Marker feeder data is fetched only when nothing is cached yet, so ink levels
-                // stay as first read until connect runs again. No Url is set here; the call relies
-                // on _printerMonitor.Url having been set by an earlier status or media size call.
+                // stay as first read until connect runs again.
                 if (_markerResponse.markerFeederUnits == null)
                 {
+                    _printerMonitor.Url = "http://" + target + "/eip/wave/PrinterMonitoringService";
                     _markerRequest.clientSessionHandle = sessionHandle;
                     _markerResponse = _printerMonitor.getMarkerFeederUpdates(_markerRequest);
                 }
@@ -367,6 +367,7 @@ namespace PritaNo
             {
                 if (_markerResponse.markerFeederUnits == null)
                 {
+                    _printerMonitor.Url = "http://" + target + "/eip/wave/PrinterMonitoringService";
                     _markerRequest.clientSessionHandle = sessionHandle;
                     _markerResponse = _printerMonitor.getMarkerFeederUpdates(_markerRequest);
                 }
@@ -391,8 +392,7 @@ namespace PritaNo
             {
                 if (_mediaResponse.mediaFeederUnits == null)
                 {
-                    // No Url is set here either; the call uses whatever address _printerMonitor
-                    // last had, and it fails while that is still unset.
+                    _printerMonitor.Url = "http://" + target + "/eip/wave/PrinterMonitoringService";
                     _mediaRequest.clientSessionHandle = sessionHandle;
                     _mediaResponse = _printerMonitor.getMediaFeederUpdates(_mediaRequest);
                 }
@@ -410,6 +410,7 @@ namespace PritaNo
             {
                 if (_mediaResponse.mediaFeederUnits == null)
                 {
+                    _printerMonitor.Url = "http://" + target + "/eip/wave/PrinterMonitoringService";
                     _mediaRequest.clientSessionHandle = sessionHandle;
                     _mediaResponse = _printerMonitor.getMediaFeederUpdates(_mediaRequest);
                 }

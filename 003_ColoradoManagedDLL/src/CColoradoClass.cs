@@ -154,8 +154,7 @@ namespace ColoradoManagedDLL
 
                 // Both outputs are left unchanged if any call or property access throws.
                 printerStatus = _printerResponse.PrinterState.ToString();
-                // The reason text is the ToString of the MediaSettingErrors array taken from the
-                // state response.
+                // The reason text is the MediaSettingErrors text taken from the state response.
                 printerStatusReason = _printerResponse.Response.MediaSettingErrors.ToString();
             }
             catch (Exception)
@@ -1719,6 +1718,9 @@ namespace ColoradoManagedDLL
                     CloseClientSessionRequest closeClientSessionRequest = new CloseClientSessionRequest();
                     CloseClientSessionResponse closeClientSessionResponse = new CloseClientSessionResponse();
                     ClientSessionManagementService.ClientSessionManagementService clientSessionManagerDisconnect = new ClientSessionManagementService.ClientSessionManagementService();
+                    clientSessionManagerDisconnect.Url = "http://" + target + "/ColoradoAPI/ClientSessionManagementService";
+                    closeClientSessionRequest.ClientSessionHandle = sessionHandle;
+                    closeClientSessionResponse = clientSessionManagerDisconnect.CloseClientSession(closeClientSessionRequest);
                 }
                 catch (Exception)
                 { }
