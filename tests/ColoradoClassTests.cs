@@ -62,9 +62,10 @@ public class ColoradoClassTests
             colorado.getStatus(controller.Target, session, ref state, ref reason);
 
             Assert.Equal("Idle", state);
-            Assert.Equal("No media setting errors", reason);
+            // The stand-in's idle controller has no media setting errors.
+            Assert.Equal("", reason);
             Assert.Equal("Idle", colorado.getStatus(controller.Target, session));
-            Assert.Equal("No media setting errors", colorado.getStatusReason(controller.Target, session));
+            Assert.Equal("", colorado.getStatusReason(controller.Target, session));
         }
     }
 
@@ -121,8 +122,11 @@ public class ColoradoClassTests
             IColoradoClass colorado = new CColoradoClass();
             string session = colorado.connect(controller.Target);
             string category = FirstCategoryGUID(colorado, controller.Target, session);
+            Assert.Equal(2, colorado.GetMediaTypeCount(controller.Target, session));
 
             string guid = colorado.CreateMediaType(controller.Target, session, NewVinyl(category));
+
+            Assert.Equal(3, colorado.GetMediaTypeCount(controller.Target, session));
 
             CMediaTypeInfo created = LastElementAfterANewConnect(controller.Target);
             Assert.Equal(guid, created._mediaCatalogGUID);
@@ -203,6 +207,10 @@ public class ColoradoClassTests
 
             Assert.Equal("True", colorado.UpdateMediaType(controller.Target, session, element));
 
+            CMediaTypeInfo listed = new CMediaTypeInfo();
+            colorado.GetMediaTypeInfo(controller.Target, session, listed, 1);
+            Assert.Equal("Day-night film, cooler", listed._mediaCatalogName);
+
             CMediaTypeInfo updated = LastElementAfterANewConnect(controller.Target);
             Assert.Equal("Day-night film, cooler", updated._mediaCatalogName);
             Assert.Equal(40.5, updated._mediaCatalogUse.PrinterPlatenTemperature_2_pass);
@@ -239,8 +247,9 @@ public class ColoradoClassTests
 
             Assert.Equal("", colorado.DeleteMediaType(controller.Target, session, element._mediaCatalogGUID));
 
+            Assert.Equal(1, colorado.GetMediaTypeCount(controller.Target, session));
             Assert.Equal("Day-night film", LastElementAfterANewConnect(controller.Target)._mediaCatalogName);
-            Assert.StartsWith("fail: ", colorado.DeleteMediaType(controller.Target, session, element._mediaCatalogGUID));
+            Assert.Equal("fail: Unknown media element", colorado.DeleteMediaType(controller.Target, session, element._mediaCatalogGUID));
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Xunit;
@@ -44,9 +45,9 @@ public class PrinterConfigurationTests
     }
 
     [Fact]
-    public void MainFailsForAHeadThatNoPrintHeadLists()
+    public void MainSaysSoForAHeadThatNoPrintHeadLists()
     {
-        Assert.Throws<OverflowException>(() => RunMain("7", "600", "600"));
+        Assert.Equal("No print head 7 at 600x600" + Environment.NewLine, RunMain("7", "600", "600"));
     }
 
     [Fact]
@@ -75,9 +76,18 @@ public class PrinterConfigurationTests
         float[] x_dpi_float = new float[n], y_dpi_float = new float[n];
         int[] color_depth = new int[n], def_pass_id = new int[n], def_speed_id = new int[n];
         byte[] pass_str = Encoding.ASCII.GetBytes("stale text from an earlier, longer call");
-
-        config.GetQualitySet(3, 600, 600, ref quality_id, ref x_dpi, ref y_dpi, ref machine_x_dpi, ref machine_y_dpi,
-                             ref x_dpi_float, ref y_dpi_float, ref color_depth, ref pass_str, ref def_pass_id, ref def_speed_id);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        // The XML's dotted decimals read the same where the decimal separator is a comma.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            config.GetQualitySet(3, 600, 600, ref quality_id, ref x_dpi, ref y_dpi, ref machine_x_dpi, ref machine_y_dpi,
+                                 ref x_dpi_float, ref y_dpi_float, ref color_depth, ref pass_str, ref def_pass_id, ref def_speed_id);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
 
         Assert.Equal(new[] { 1, 2 }, quality_id);
         Assert.Equal(new[] { 600, 1200 }, x_dpi);
@@ -92,7 +102,7 @@ public class PrinterConfigurationTests
     }
 
     [Fact]
-    public void QualitySetLeavesTheArraysAloneForAnotherHead()
+    public void QualitySetLeavesTheArraysAloneForAnotherHeadOrResolution()
     {
         PrinterConfiguration config = new PrinterConfiguration();
         int n = 0;
@@ -102,6 +112,11 @@ public class PrinterConfigurationTests
         byte[] pass_str = { 1, 2, 3 };
 
         config.GetQualitySet(12, 600, 600, ref quality_id, ref ints, ref ints, ref ints, ref ints,
+                             ref floats, ref floats, ref ints, ref pass_str, ref def_pass_id, ref ints);
+        config.GetQualitySet(3, 1200, 1200, ref quality_id, ref ints, ref ints, ref ints, ref ints,
+                             ref floats, ref floats, ref ints, ref pass_str, ref def_pass_id, ref ints);
+        config.GetQualityCount(3, 300, 300, ref n);
+        config.GetQualitySet(3, 300, 300, ref quality_id, ref ints, ref ints, ref ints, ref ints,
                              ref floats, ref floats, ref ints, ref pass_str, ref def_pass_id, ref ints);
 
         Assert.Equal(new[] { 42, 42 }, quality_id);

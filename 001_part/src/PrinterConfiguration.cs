@@ -5,6 +5,7 @@ using System.Collections;
 using System.Reflection;
 using System.Xml;
 using System.Diagnostics;
+using System.Globalization;
 using System.Runtime.InteropServices;
 
 /// <summary>
@@ -18,6 +19,8 @@ public class PrinterConfiguration
     private XmlDocument m_printer_config_doc;
     private XmlNodeList m_result;
     private int m_latest_head_type_id = -1;
+    private int m_latest_machine_res_x = -1;
+    private int m_latest_machine_res_y = -1;
 
     public PrinterConfiguration()
     {
@@ -35,10 +38,12 @@ public class PrinterConfiguration
                 return;
             }
 
-            StreamReader strm_reader = new StreamReader(resource_stream, Encoding.UTF8);
-            String whole_xml_content = strm_reader.ReadToEnd();
+            using (StreamReader strm_reader = new StreamReader(resource_stream, Encoding.UTF8))
+            {
+                String whole_xml_content = strm_reader.ReadToEnd();
 
-            m_printer_config_doc.LoadXml(whole_xml_content);
+                m_printer_config_doc.LoadXml(whole_xml_content);
+            }
         }
         catch (Exception e)
         {
@@ -59,8 +64,10 @@ public class PrinterConfiguration
     {
         try
         {
-            // -1 stays as the result when no print head matches or the lookup throws.
+            // -1 stays as the result when no print head matches or the lookup throws, and then
+            // GetQualitySet keeps no match from an earlier call.
             n_resolution = -1;
+            m_latest_head_type_id = -1;
             // Wrapping both the list and the id in commas matches whole ids only. For eHeadType
             // "3,12", ",3,12," contains ",12," but not ",1,".
             String _xpath_quality = String.Format("{0}[contains(concat(',', @eHeadType, ','), ',{1},') and count(PrintQuality[@scan-resolution='{2}' and @feed-resolution='{3}']) > 0 ]", 
@@ -75,6 +82,8 @@ public class PrinterConfiguration
                 m_result = _print_head.SelectNodes("PrintQuality/RipResolution[@depth='1']");
 
                 m_latest_head_type_id = head_type_id; 
+                m_latest_machine_res_x = machine_res_x;
+                m_latest_machine_res_y = machine_res_y;
                 n_resolution = m_result.Count;
             }
 
@@ -99,6 +108,12 @@ public class PrinterConfiguration
         PrinterConfiguration prt_conf = new PrinterConfiguration();
         int n_quality = -1;
         prt_conf.GetQualityCount(head_type_id, machine_res_x, machine_res_y, ref n_quality);
+
+        if (n_quality < 0)
+        {
+            Console.WriteLine(String.Format("No print head {0} at {1}x{2}", head_type_id, machine_res_x, machine_res_y));
+            return;
+        }
 
         int[]    quality_id        = new int[n_quality];
 
@@ -179,9 +194,9 @@ public class PrinterConfiguration
         try
         {
             // m_result holds the matches from the last GetQualityCount call, so that call must
-            // come first with the same head type. Otherwise this returns and leaves every caller
-            // array untouched.
-            if (head_type_id != m_latest_head_type_id)
+            // come first with the same head type and machine resolution, and find a head.
+            // Otherwise this returns and leaves every caller array untouched.
+            if (head_type_id != m_latest_head_type_id || machine_res_x != m_latest_machine_res_x || machine_res_y != m_latest_machine_res_y)
                 return;
 
             ArrayList _array_list = new ArrayList();
@@ -204,8 +219,8 @@ public class PrinterConfiguration
                 // in both arrays.
                 if (_res.HasAttribute("x-float-dpi"))
                 {
-                    x_dpi_float[k] = float.Parse(_res.GetAttribute("x-float-dpi"));
-                    y_dpi_float[k] = float.Parse(_res.GetAttribute("y-float-dpi"));
+                    x_dpi_float[k] = float.Parse(_res.GetAttribute("x-float-dpi"), CultureInfo.InvariantCulture);
+                    y_dpi_float[k] = float.Parse(_res.GetAttribute("y-float-dpi"), CultureInfo.InvariantCulture);
                 }
                 else
                 {

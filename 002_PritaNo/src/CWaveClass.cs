@@ -442,8 +442,8 @@ namespace PritaNo
             try
             {
                 // The installed media type catalog is fetched once and shared by the category and
-                // type getters, so a type created or deleted later does not show until connect
-                // resets the response.
+                // type getters. CreateMediaType and DeleteMediaType reset it, so their change shows
+                // at the next fetch.
                 if (_mediaTypeResponse.installedMediaTypeCatalog == null)
                 {
                     _mediaManager.Url = "http://" + target + "/eip/wave/MediaManagementService";
@@ -470,11 +470,10 @@ namespace PritaNo
                 }
                 PritaNo.MediaManagementService.MediaCategory mediaCategory = _mediaTypeResponse.installedMediaTypeCatalog.installedMediaCategories[mediaCategoryNumber];
                 PritaNo.MediaManagementService.MediaUsageSupported mediaUsage = _mediaTypeResponse.installedMediaTypeCatalog.installedMediaCategories[mediaCategoryNumber].mediaUsageSupported;
-                // Only one of the two symbols is replaced. A name containing both "≤" and "≥"
-                // keeps the "≥" unchanged.
+                // Both symbols are spelled out, also in a name containing both "≤" and "≥".
                 if (mediaCategory.mediaCategoryDescription.mediaCategoryName.IndexOf("≤") >= 0)
                 {
-                    mediaCategoryInfo._mediaCategoryName = mediaCategory.mediaCategoryDescription.mediaCategoryName.Replace("≤", "<=");
+                    mediaCategoryInfo._mediaCategoryName = mediaCategory.mediaCategoryDescription.mediaCategoryName.Replace("≤", "<=").Replace("≥", ">=");
                 }
                 else if (mediaCategory.mediaCategoryDescription.mediaCategoryName.IndexOf("≥") >= 0)
                 {
@@ -609,13 +608,16 @@ namespace PritaNo
                 while (values.Length > 0)
                 {
                     int i = values.IndexOf(" ");
-                    // A leading space gives i == 0, which takes the else branch, so the whole rest
-                    // of the string, including spaces, becomes one value. For example, " A B"
-                    // yields a single value " A B".
+                    // A leading or doubled space gives i == 0, and that space is skipped. For
+                    // example, " A  B" yields the values A and B.
                     if (i > 0)
                     {
                         ss.Add(values.Substring(0, i));
                         values = values.Substring(i + 1);
+                    }
+                    else if (i == 0)
+                    {
+                        values = values.Substring(1);
                     }
                     else
                     {
@@ -640,6 +642,10 @@ namespace PritaNo
                         ss.Add(values.Substring(0, i));
                         values = values.Substring(i + 1);
                     }
+                    else if (i == 0)
+                    {
+                        values = values.Substring(1);
+                    }
                     else
                     {
                         ss.Add(values);
@@ -663,6 +669,7 @@ namespace PritaNo
                 _newMediaTypeRequest.mediaUsage.mediaHandlingSpecified1.discreteSetting = ds.ToArray();
 
                 _newMediaTypeResponse = _mediaManager.createCustomMediaType(_newMediaTypeRequest);
+                _mediaTypeResponse = new PritaNo.MediaManagementService.GetInstalledMediaTypeElementsResponse();
                 return _newMediaTypeResponse.createdMediaTypeKey;
             }
             catch (Exception e)
@@ -681,6 +688,7 @@ namespace PritaNo
                 _deleteMediaTypeRequest.clientSessionHandle = sessionHandle;
                 _deleteMediaTypeRequest.mediaTypeKey = mediaID;
                 _deleteMediaTypeResponse = _mediaManager.deleteCustomMediaType(_deleteMediaTypeRequest);
+                _mediaTypeResponse = new PritaNo.MediaManagementService.GetInstalledMediaTypeElementsResponse();
                 // An empty string means success; any failure returns "fail: " plus the message.
                 return "";
             }

@@ -154,8 +154,8 @@ namespace ColoradoManagedDLL
 
                 // Both outputs are left unchanged if any call or property access throws.
                 printerStatus = _printerResponse.PrinterState.ToString();
-                // The reason text is the MediaSettingErrors text taken from the state response.
-                printerStatusReason = _printerResponse.Response.MediaSettingErrors.ToString();
+                // The reason text is the MediaSettingErrors of the state response, one error a line.
+                printerStatusReason = string.Join("\n", Array.ConvertAll(_printerResponse.Response.MediaSettingErrors, error => error.Error));
             }
             catch (Exception)
             { }
@@ -189,7 +189,7 @@ namespace ColoradoManagedDLL
                 _printerRequest.ClientSessionHandle = sessionHandle;
                 _printerResponse = _printerMonitor.GetPrinterState(_printerRequest);
 
-                _statusReasonText = _printerResponse.Response.MediaSettingErrors.ToString();
+                _statusReasonText = string.Join("\n", Array.ConvertAll(_printerResponse.Response.MediaSettingErrors, error => error.Error));
 
                 return _statusReasonText;
             }
@@ -526,8 +526,7 @@ namespace ColoradoManagedDLL
             try
             {
                 // The element list is cached like the categories. Media created, updated or
-                // deleted through this class does not refresh it, so counts and indexes stay those
-                // of the first fetch.
+                // deleted through this class clears it, so the next call fetches it again.
                 if (_getMediaCatalogResponse.MediaElements == null)
                 {
                     _getMediaCatalogRequest.ClientSessionHandle = sessionHandle;
@@ -1201,6 +1200,7 @@ namespace ColoradoManagedDLL
                 // full on every call. Each create sends exactly the keys built above.
                 _newMediaElementRequest.Media.MediaSettings.KeyValues = kva.ToArray();
                 _newMediaElementResponse = _mediaCatalog.CreateMediaElement(_newMediaElementRequest);
+                _getMediaCatalogResponse = new GetAllMediaElementsResponse();
 
                 // On success the controller's GUID for the new element is returned. Callers tell
                 // it apart from an error only because errors start with "fail: ".
@@ -1651,6 +1651,7 @@ namespace ColoradoManagedDLL
 
                 _updateMediaElementRequest.Media.MediaSettings.KeyValues = kva.ToArray();
                 _updateMediaElementResponse = _mediaCatalog.UpdateMediaElement(_updateMediaElementRequest);
+                _getMediaCatalogResponse = new GetAllMediaElementsResponse();
 
                 if (_updateMediaElementResponse.Response.Succeed)
                 {
@@ -1688,8 +1689,8 @@ namespace ColoradoManagedDLL
             return "success";
         }
         /// <summary>
-        /// This returns "" when the delete call does not throw, otherwise "fail: " plus the
-        /// message.
+        /// This returns "" when the controller deletes the element, otherwise "fail: " plus the
+        /// message or the controller's errors.
         /// </summary>
         public string DeleteMediaType(string target, string sessionHandle, string mediaGUID)
         {
@@ -1697,10 +1698,13 @@ namespace ColoradoManagedDLL
             {
                 _deleteMediaElementRequest.ClientSessionHandle = sessionHandle;
                 _deleteMediaElementRequest.MediaGUID = mediaGUID;
-                // The response is stored but not checked. The empty string is returned whenever
-                // the call itself does not throw.
                 _deleteMediaElementResponse = _mediaCatalog.DeleteMediaElement(_deleteMediaElementRequest);
-                // An empty string means no exception. Errors start with "fail: ".
+                _getMediaCatalogResponse = new GetAllMediaElementsResponse();
+                if (!_deleteMediaElementResponse.Response.Succeed)
+                {
+                    return "fail: " + string.Join("\n", Array.ConvertAll(_deleteMediaElementResponse.Response.MediaSettingErrors, error => error.Error));
+                }
+                // An empty string means success. Errors start with "fail: ".
                 return "";
             }
             catch (Exception e)

@@ -162,5 +162,6 @@ namespace ColoradoManagedDLL.MediaManagementService
     /// <remarks/>
     public class DeleteMediaElementResponse
     {
+        public OperationResult Response;
     }
 }

@@ -27,14 +27,6 @@ namespace ColoradoManagedDLL.PrinterMonitoringService
     public class GetPrinterStateResponse
     {
         public string PrinterState;
-        public PrinterStateResult Response;
-    }
-
-    /// <summary>
-    /// MediaSettingErrors holds the state reason text that the controller sent.
-    /// </summary>
-    public class PrinterStateResult
-    {
-        public string MediaSettingErrors;
+        public MediaManagementService.OperationResult Response;
     }
 }

@@ -54,7 +54,7 @@ namespace PrinterStandIn
                     _sessions.Remove(sessionHandle);
                     return Result(action);
                 case "GetPrinterState":
-                    return Result(action, E("PrinterState", "Idle"), E("Response", E("MediaSettingErrors", "No media setting errors")));
+                    return Result(action, E("PrinterState", "Idle"), OperationResult(new List<XElement>()));
                 case "GetAllMediaCategories":
                     return Result(action, E("MediaCategories", _categories));
                 case "GetAllMediaElements":
@@ -81,9 +81,9 @@ namespace PrinterStandIn
                 case "DeleteMediaElement":
                     XElement deleted = Find((string)request.Element(Ns + "MediaGUID"));
                     if (deleted == null)
-                        throw new SoapFault("Unknown media element " + (string)request.Element(Ns + "MediaGUID"));
+                        return Result(action, OperationResult(new List<XElement> { Error("MediaGUID", "Unknown media element") }));
                     _elements.Remove(deleted);
-                    return Result(action);
+                    return Result(action, OperationResult(new List<XElement>()));
             }
             throw new SoapFault("Unknown operation " + action);
         }
