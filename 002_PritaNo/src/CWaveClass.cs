@@ -503,22 +503,22 @@ namespace PritaNo
                     mediaCategoryInfo._mediaCategoryUse._mediaFinishingSupported += mediaUsage.mediaFinishingSupported.allowedValues[i];
                 }
                 // Media handling elevation.
-                for (int i = 0; i < mediaUsage.mediaHandlingSupported.discreteCapability[0].allowedValues.Length; i++)
+                for (int i = 0; i < mediaUsage.mediaHandlingSupported.discreteCapability[HEAD_HEIGHT_VALS].allowedValues.Length; i++)
                 {
                     if (mediaCategoryInfo._mediaCategoryUse._markerUnitElevationAllowed != null)
                         mediaCategoryInfo._mediaCategoryUse._markerUnitElevationAllowed += " ";
-                    mediaCategoryInfo._mediaCategoryUse._markerUnitElevationAllowed += mediaUsage.mediaHandlingSupported.discreteCapability[0].allowedValues[i];
+                    mediaCategoryInfo._mediaCategoryUse._markerUnitElevationAllowed += mediaUsage.mediaHandlingSupported.discreteCapability[HEAD_HEIGHT_VALS].allowedValues[i];
                 }
-                mediaCategoryInfo._mediaCategoryUse._markerUnitElevationPreferred = mediaUsage.mediaHandlingSupported.discreteCapability[0].preferredValue;
+                mediaCategoryInfo._mediaCategoryUse._markerUnitElevationPreferred = mediaUsage.mediaHandlingSupported.discreteCapability[HEAD_HEIGHT_VALS].preferredValue;
 
                 // Media handling vacuum.
-                for (int i = 0; i < mediaUsage.mediaHandlingSupported.discreteCapability[1].allowedValues.Length; i++)
+                for (int i = 0; i < mediaUsage.mediaHandlingSupported.discreteCapability[VACUUM_VALS].allowedValues.Length; i++)
                 {
                     if (mediaCategoryInfo._mediaCategoryUse._vacuumIntensityAllowed != null)
                         mediaCategoryInfo._mediaCategoryUse._vacuumIntensityAllowed += " ";
-                    mediaCategoryInfo._mediaCategoryUse._vacuumIntensityAllowed += mediaUsage.mediaHandlingSupported.discreteCapability[1].allowedValues[i];
+                    mediaCategoryInfo._mediaCategoryUse._vacuumIntensityAllowed += mediaUsage.mediaHandlingSupported.discreteCapability[VACUUM_VALS].allowedValues[i];
                 }
-                mediaCategoryInfo._mediaCategoryUse._vacuumIntensityPreferred = mediaUsage.mediaHandlingSupported.discreteCapability[1].preferredValue;
+                mediaCategoryInfo._mediaCategoryUse._vacuumIntensityPreferred = mediaUsage.mediaHandlingSupported.discreteCapability[VACUUM_VALS].preferredValue;
 
             } catch (Exception)
             {
@@ -580,10 +580,10 @@ namespace PritaNo
                 }
 
                 // Media handling elevation.
-                mediaTypeInfo._mediaTypeUse._markerUnitElevationPreferred = mediaUsage.mediaHandlingSpecified1.discreteSetting[0].value;
+                mediaTypeInfo._mediaTypeUse._markerUnitElevationPreferred = mediaUsage.mediaHandlingSpecified1.discreteSetting[HEAD_HEIGHT_VALS].value;
 
                 // Media handling vacuum.
-                mediaTypeInfo._mediaTypeUse._vacuumIntensityPreferred = mediaUsage.mediaHandlingSpecified1.discreteSetting[1].value;
+                mediaTypeInfo._mediaTypeUse._vacuumIntensityPreferred = mediaUsage.mediaHandlingSpecified1.discreteSetting[VACUUM_VALS].value;
 
             }
             catch (Exception)
