@@ -99,7 +99,7 @@ public class PrinterConfiguration
 
     public static void Main(String[] args)
     {
-        Trace.Assert((args.Length == 3));
+        Trace.Assert(args.Length == 3);
 
         int head_type_id = int.Parse(args[0]); 
         int machine_res_x = int.Parse(args[1]);
@@ -172,11 +172,10 @@ public class PrinterConfiguration
         StringBuilder sb = new StringBuilder();
         for (int k = 0; k < pass_str.Length; k ++)
         {
-            if (pass_str[k] == (byte)0)
+            if (pass_str[k] == 0)
                 break;
 
-            char _c = (char)pass_str[k];
-            sb.Append(_c, 1);
+            sb.Append((char)pass_str[k]);
         }
 
         Console.WriteLine(String.Format("pass: {0}", sb.ToString()));
@@ -236,7 +235,7 @@ public class PrinterConfiguration
 
                 // get_pass_str sets the default in every case that does not throw, so -1 here
                 // means the passes attribute gave no usable value.
-                Trace.Assert((def_pass_id[k] != -1));
+                Trace.Assert(def_pass_id[k] != -1);
 
                 _array_list.Add(_pass_str.Trim());
 
@@ -253,7 +252,7 @@ public class PrinterConfiguration
 
             // The buffer must be strictly longer than the text so at least one zero byte stays
             // after it, which readers such as Main use as the terminator.
-            Trace.Assert((pass_str.Length > _pass_string.Length));
+            Trace.Assert(pass_str.Length > _pass_string.Length);
 
             for (int k = 0; k < _pass_string.Length; k ++)
                 pass_str[k] = (byte)_pass_string[k];
@@ -284,7 +283,6 @@ public class PrinterConfiguration
             }
         }
 
-        String _pass_without_asterisk = passes_with_asterisk.Replace("*", ""); 
-        return _pass_without_asterisk;
+        return passes_with_asterisk.Replace("*", "");
     }
 }

@@ -170,8 +170,6 @@ namespace PritaNo
         private PritaNo.MediaManagementService.DeleteCustomMediaTypeRequest _deleteMediaTypeRequest = null;
         private PritaNo.MediaManagementService.DeleteCustomMediaTypeResponse _deleteMediaTypeResponse = null;
 
-        private PritaNo.MediaManagementService.MediaUsage _mediaUsage = null;
-
         public string connect(string target)
         {
             try
@@ -771,7 +769,6 @@ namespace PritaNo
                     ///////////////////////////////////////////////////////////
 
                     PritaNo.ClientSessionManagementService.CloseClientSessionRequest closeRequest = new PritaNo.ClientSessionManagementService.CloseClientSessionRequest();
-                    PritaNo.ClientSessionManagementService.CloseClientSessionResponse closeResponse = new PritaNo.ClientSessionManagementService.CloseClientSessionResponse();
                     PritaNo.ClientSessionManagementService.ClientSessionManagementService clientSessionManager = new PritaNo.ClientSessionManagementService.ClientSessionManagementService();
 
                     clientSessionManager.Url = "http://" + target + "/eip/wave/ClientSessionManagementService";

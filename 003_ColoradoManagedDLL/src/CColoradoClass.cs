@@ -1720,11 +1720,10 @@ namespace ColoradoManagedDLL
                 try
                 {
                     CloseClientSessionRequest closeClientSessionRequest = new CloseClientSessionRequest();
-                    CloseClientSessionResponse closeClientSessionResponse = new CloseClientSessionResponse();
                     ClientSessionManagementService.ClientSessionManagementService clientSessionManagerDisconnect = new ClientSessionManagementService.ClientSessionManagementService();
                     clientSessionManagerDisconnect.Url = "http://" + target + "/ColoradoAPI/ClientSessionManagementService";
                     closeClientSessionRequest.ClientSessionHandle = sessionHandle;
-                    closeClientSessionResponse = clientSessionManagerDisconnect.CloseClientSession(closeClientSessionRequest);
+                    clientSessionManagerDisconnect.CloseClientSession(closeClientSessionRequest);
                 }
                 catch (Exception)
                 { }
