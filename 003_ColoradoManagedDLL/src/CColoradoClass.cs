@@ -777,7 +777,7 @@ namespace ColoradoManagedDLL
         /// </summary>
         public string CreateMediaType(string target, string sessionHandle, CNewMediaType newMediatype)
         {
-            string test;
+            string result;
             try
             {
                 _newMediaElementRequest.ClientSessionHandle = sessionHandle;
@@ -1206,34 +1206,32 @@ namespace ColoradoManagedDLL
                 // it apart from an error only because errors start with "fail: ".
                 if (_newMediaElementResponse.Response.Succeed)
                 {
-                    test = _newMediaElementResponse.GUID;
+                    result = _newMediaElementResponse.GUID;
                 }
                 else
                 {
-                    string tmp = "fail: ";
+                    result = "fail: ";
 
                     // Errors are joined with newlines and no trailing one. Two errors A and B give
                     // "fail: A\nB", and a failed response with no errors gives just "fail: ".
                     for (int i = 0; i < _newMediaElementResponse.Response.MediaSettingErrors.Length; i++)
                     {
-                        tmp = tmp + _newMediaElementResponse.Response.MediaSettingErrors[i].Error;
+                        result = result + _newMediaElementResponse.Response.MediaSettingErrors[i].Error;
                         if (i < _newMediaElementResponse.Response.MediaSettingErrors.Length - 1)
                         {
-                            tmp += "\n";
+                            result += "\n";
                         }
                     }
-
-                    test = tmp;
                 }
             }
             catch (Exception e)
             {
                 // Exceptions also come back as "fail: " plus the message, so callers handle
                 // transport and validation failures the same way.
-                test = "fail: " + e.Message;
+                result = "fail: " + e.Message;
             }
 
-            return test;
+            return result;
         }
         /// <summary>
         /// Settings are sent in full, as in CreateMediaType. This returns "True" on success,
@@ -1241,7 +1239,7 @@ namespace ColoradoManagedDLL
         /// </summary>
         public string UpdateMediaType(string target, string sessionHandle, CMediaTypeInfo updatedMediatype)
         {
-            string test;
+            string result;
             try
             {
                 _updateMediaElementRequest.ClientSessionHandle = sessionHandle;
@@ -1657,32 +1655,30 @@ namespace ColoradoManagedDLL
                 {
                     // Success returns bool.ToString of true, which is "True". A caller must not
                     // expect a GUID here as from CreateMediaType.
-                    test = _updateMediaElementResponse.Response.Succeed.ToString();
+                    result = _updateMediaElementResponse.Response.Succeed.ToString();
                 }
                 else
                 {
-                    string tmp = "fail: ";
+                    result = "fail: ";
 
                     for (int i = 0; i < _updateMediaElementResponse.Response.MediaSettingErrors.Length; i++)
                     {
                         // Unlike create, each error carries its key. One error gives "fail:
                         // <error>: <key>", and several are separated by newlines.
-                        tmp = tmp + _updateMediaElementResponse.Response.MediaSettingErrors[i].Error + ": " + _updateMediaElementResponse.Response.MediaSettingErrors[i].Key;
+                        result = result + _updateMediaElementResponse.Response.MediaSettingErrors[i].Error + ": " + _updateMediaElementResponse.Response.MediaSettingErrors[i].Key;
                         if (i < _updateMediaElementResponse.Response.MediaSettingErrors.Length - 1)
                         {
-                            tmp += "\n";
+                            result += "\n";
                         }
                     }
-
-                    test = tmp;
                 }
             }
             catch (Exception e)
             {
-                test = "fail: " + e.Message;
+                result = "fail: " + e.Message;
             }
 
-            return test;
+            return result;
         }
         public string SetTypeCategoryGUID()
         {
