@@ -19,8 +19,8 @@ namespace PritaNo
         }
 
         /// <remarks/>
-        public void setKey(string value) {
-            this.key = value;
+        public void setKey(string key) {
+            this.key = key;
         }
 
         /// <remarks/>
@@ -50,8 +50,8 @@ namespace PritaNo
         }
 
         /// <remarks/>
-        public void setKey(string value) {
-            this.key = value;
+        public void setKey(string key) {
+            this.key = key;
         }
     
         /// <remarks/>
@@ -597,8 +597,8 @@ namespace PritaNo
                 _newMediaTypeRequest.clientSessionHandle = sessionHandle;
                 _newMediaTypeRequest.mediaCategoryKey = newMediatype._mediaTypeCategoryKey;
                 _newMediaTypeRequest.mediaTypeName = newMediatype._mediaTypeName;
-                List<PritaNo.MediaManagementService.discreteSetting> ds = new List<PritaNo.MediaManagementService.discreteSetting>();
-                List<string> ss = new List<string>();
+                List<PritaNo.MediaManagementService.discreteSetting> discreteSettings = new List<PritaNo.MediaManagementService.discreteSetting>();
+                List<string> valueList = new List<string>();
 
                 // The space-joined text produced by GetMediaTypeInfo is split back into an array
                 // here. A null field throws and the method returns "fail: " plus the message.
@@ -610,7 +610,7 @@ namespace PritaNo
                     // example, " A  B" yields the values A and B.
                     if (i > 0)
                     {
-                        ss.Add(values.Substring(0, i));
+                        valueList.Add(values.Substring(0, i));
                         values = values.Substring(i + 1);
                     }
                     else if (i == 0)
@@ -619,25 +619,25 @@ namespace PritaNo
                     }
                     else
                     {
-                        ss.Add(values);
+                        valueList.Add(values);
                         values = "";
                     }
                 }
 
                 // The request object comes from connect and is reused on every call; each field is
                 // overwritten, so nothing carries over from the previous call.
-                _newMediaTypeRequest.mediaUsage.mediaDeliveryAllowed.values = ss.ToArray();
+                _newMediaTypeRequest.mediaUsage.mediaDeliveryAllowed.values = valueList.ToArray();
 
-                // ss is cleared so the finishing values do not include the delivery values. The
+                // valueList is cleared so the finishing values do not include the delivery values. The
                 // array already taken by ToArray stays intact.
-                ss.Clear();
+                valueList.Clear();
                 values = newMediatype._mediaFinishingAllowed;
                 while (values.Length > 0)
                 {
                     int i = values.IndexOf(" ");
                     if (i > 0)
                     {
-                        ss.Add(values.Substring(0, i));
+                        valueList.Add(values.Substring(0, i));
                         values = values.Substring(i + 1);
                     }
                     else if (i == 0)
@@ -646,25 +646,25 @@ namespace PritaNo
                     }
                     else
                     {
-                        ss.Add(values);
+                        valueList.Add(values);
                         values = "";
                     }
                 }
 
-                _newMediaTypeRequest.mediaUsage.mediaFinishingAllowed.values = ss.ToArray();
+                _newMediaTypeRequest.mediaUsage.mediaFinishingAllowed.values = valueList.ToArray();
 
-                PritaNo.MediaManagementService.discreteSetting s = new PritaNo.MediaManagementService.discreteSetting();
+                PritaNo.MediaManagementService.discreteSetting elevation = new PritaNo.MediaManagementService.discreteSetting();
                 // The key names and the order, elevation first and then vacuum, match the indexes
                 // that GetMediaTypeInfo reads back.
-                s.key = "MarkerUnitElevation";
-                s.value = newMediatype._markerUnitElevationPreferred;
-                ds.Add(s);
-                PritaNo.MediaManagementService.discreteSetting s1 = new PritaNo.MediaManagementService.discreteSetting();
-                s1.key = "VacuumIntensity";
-                s1.value = newMediatype._vacuumIntensityPreferred;
-                ds.Add(s1);
+                elevation.key = "MarkerUnitElevation";
+                elevation.value = newMediatype._markerUnitElevationPreferred;
+                discreteSettings.Add(elevation);
+                PritaNo.MediaManagementService.discreteSetting vacuum = new PritaNo.MediaManagementService.discreteSetting();
+                vacuum.key = "VacuumIntensity";
+                vacuum.value = newMediatype._vacuumIntensityPreferred;
+                discreteSettings.Add(vacuum);
 
-                _newMediaTypeRequest.mediaUsage.mediaHandlingSpecified1.discreteSetting = ds.ToArray();
+                _newMediaTypeRequest.mediaUsage.mediaHandlingSpecified1.discreteSetting = discreteSettings.ToArray();
 
                 _newMediaTypeResponse = _mediaManager.createCustomMediaType(_newMediaTypeRequest);
                 _mediaTypeResponse = new PritaNo.MediaManagementService.GetInstalledMediaTypeElementsResponse();

@@ -20,12 +20,9 @@ namespace ColoradoManagedDLL
             return key;
         }
 
-        /// <summary>
-        /// The parameter is named value but sets the key.
-        /// </summary>
-        public void setKey(String value)
+        public void setKey(String key)
         {
-            this.key = value;
+            this.key = key;
         }
 
         public int getValue()
