@@ -128,7 +128,7 @@ namespace ColoradoManagedDLL
                 _updateMediaElementRequest = new UpdateMediaElementRequest();
                 _updateMediaElementRequest.Media = new MediaElement();
                 _updateMediaElementRequest.Media.MediaSettings = new MediaSettings();
-                _newMediaElementResponse = new CreateMediaElementResponse();
+                _updateMediaElementResponse = new UpdateMediaElementResponse();
 
                 _deleteMediaElementRequest = new DeleteMediaElementRequest();
                 _deleteMediaElementResponse = new DeleteMediaElementResponse();
