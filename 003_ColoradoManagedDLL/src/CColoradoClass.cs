@@ -402,7 +402,7 @@ namespace ColoradoManagedDLL
                         case "AdvanceCorrection.16_pass":
                             mediaCategoryInfo._mediaCategoryUse.AdvanceCorrection_16_pass = double.Parse(keyValue.Value, CultureInfo.InvariantCulture);
                             break;
-                        //printing stratergy 1.2 controllers only
+                        //printing strategy 1.2 controllers only
                         case "PrintStrategy.1_pass":
                             mediaCategoryInfo._mediaCategoryUse.PrintStrategy_1_pass = int.Parse(keyValue.Value);
                             break;
@@ -699,7 +699,7 @@ namespace ColoradoManagedDLL
                         case "VacuumPower.5":
                             mediaTypeInfo._mediaCatalogUse.VacuumPower_5 = int.Parse(keyValue.Value);
                             break;
-                        //media winging tension
+                        //media winding tension
                         case "WindingTension":
                             mediaTypeInfo._mediaCatalogUse.WindingTension = keyValue.Value;//string
                             break;
