@@ -628,8 +628,8 @@ namespace PritaNo
                 // overwritten, so nothing carries over from the previous call.
                 _newMediaTypeRequest.mediaUsage.mediaDeliveryAllowed.values = valueList.ToArray();
 
-                // valueList is cleared so the finishing values do not include the delivery values. The
-                // array already taken by ToArray stays intact.
+                // valueList is cleared so the finishing values do not include the delivery
+                // values. The array already taken by ToArray stays intact.
                 valueList.Clear();
                 values = newMediatype._mediaFinishingAllowed;
                 while (values.Length > 0)
